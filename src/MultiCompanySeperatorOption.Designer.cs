@@ -1,0 +1,8 @@
+namespace GP_GOConnector {
+
+    [System.Serializable]
+    public enum MultiCompanySeperatorOption {
+        None, Department, Location
+    }
+    
+}
