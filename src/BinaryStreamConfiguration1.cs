@@ -241,6 +241,7 @@ namespace GP_GOConnector
                             }
                         }
                     }
+                    GPFacilityCache[currentlySelectedGPCompany] = new List<GPBinaryStreamFacility>( binaryStreamFacilityIds );
 
                     #endregion
                 }

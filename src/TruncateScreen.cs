@@ -1,5 +1,6 @@
 using Syvetix;
 using Syvetix.GSUtils;
+using GSUtils = Syvetix.GSUtils;
 
 using System;
 using System.Collections.Generic;
