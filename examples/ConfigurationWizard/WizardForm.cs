@@ -25,10 +25,10 @@ namespace ConfigurationWizard
         {
             this.settings = settings;
             Text = "GP Connector Configuration";
-            ClientSize = new Size(700, 440);
-            pagePanel = new Panel { Location = new Point(0, 0), Size = new Size(700, 395), AutoScroll = true };
-            btnBack = new Button { Name = "btnBack", Text = "< Back", Location = new Point(520, 405), Size = new Size(80, 25) };
-            btnNext = new Button { Name = "btnNext", Location = new Point(608, 405), Size = new Size(80, 25) };
+            ClientSize = new Size(800, 520);
+            pagePanel = new Panel { Location = new Point(0, 0), Size = new Size(800, 475), AutoScroll = true };
+            btnBack = new Button { Name = "btnBack", Text = "< Back", Location = new Point(620, 485), Size = new Size(80, 25) };
+            btnNext = new Button { Name = "btnNext", Location = new Point(708, 485), Size = new Size(80, 25) };
             btnBack.Click += btnBack_Click;
             btnNext.Click += btnNext_Click;
             Controls.AddRange(new Control[] { pagePanel, btnBack, btnNext });
