@@ -706,7 +706,7 @@ namespace GP_GOConnector
             RefreshTreeView();
 
             // Uncheck all of the selections so we can check for any new ones
-            foreach (int i in cklbSeperatorValues.CheckedIndices)
+            foreach (int i in new System.Collections.ArrayList(cklbSeperatorValues.CheckedIndices))
             {
                 cklbSeperatorValues.SetItemChecked(i, false);
             }
