@@ -1,5 +1,5 @@
 // Part of the SQL Server stand-in: a session's current database, as a SQLite connection to that
-// database's file with every other database of the data folder attached under its own name.
+// database's file; another database that a statement names (X.dbo.T) is attached for that statement.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,18 +45,6 @@ namespace SqlServerStandIn
             connection.Open();
             connection.CreateFunction("GETDATE", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
             connection.CreateFunction("YEAR", (string date) => date == null ? (int?)null : DateTime.Parse(date, CultureInfo.InvariantCulture).Year);
-            foreach (string other in server.Databases())
-            {
-                if (other != name)
-                {
-                    using (SqliteCommand attach = connection.CreateCommand())
-                    {
-                        attach.CommandText = "ATTACH DATABASE @file AS [" + other + "]";
-                        attach.Parameters.AddWithValue("@file", server.FileOf(other));
-                        attach.ExecuteNonQuery();
-                    }
-                }
-            }
         }
 
         /// <summary>Runs one T-SQL statement.</summary>
@@ -87,9 +75,51 @@ namespace SqlServerStandIn
                 return Execute(statement.Substring(close + 1), parameters);
             }
 
+            // Only the databases a statement names are attached, and only while it runs, so that
+            // an unqualified name never finds a table of another database.
+            List<string> others = new List<string>();
+            string sql = TsqlTranslator.Translate(statement, Name, others);
+            List<string> attached = new List<string>();
+            try
+            {
+                foreach (string other in others)
+                {
+                    string found = server.FindDatabase(other);
+                    if (found != null && !attached.Contains(other))
+                    {
+                        Run("ATTACH DATABASE @file AS [" + other + "]", "@file", server.FileOf(found));
+                        attached.Add(other);
+                    }
+                }
+                return Run(sql, parameters);
+            }
+            finally
+            {
+                foreach (string other in attached)
+                {
+                    Run("DETACH DATABASE [" + other + "]", null, null);
+                }
+            }
+        }
+
+        private void Run(string sql, string name, object value)
+        {
             using (SqliteCommand command = connection.CreateCommand())
             {
-                command.CommandText = TsqlTranslator.Translate(statement, Name);
+                command.CommandText = sql;
+                if (name != null)
+                {
+                    command.Parameters.AddWithValue(name, value);
+                }
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private Result Run(string sql, Dictionary<string, object> parameters)
+        {
+            using (SqliteCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
                 foreach (KeyValuePair<string, object> parameter in parameters)
                 {
                     if (command.CommandText.IndexOf(parameter.Key, StringComparison.OrdinalIgnoreCase) >= 0)

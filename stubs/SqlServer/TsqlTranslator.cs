@@ -78,8 +78,11 @@ namespace SqlServerStandIn
             throw new InvalidOperationException("Incorrect syntax: missing ')'.");
         }
 
-        /// <summary>One statement in SQLite's dialect, with currentDatabase as SQLite's main.</summary>
-        public static string Translate(string statement, string currentDatabase)
+        /// <summary>
+        /// One statement in SQLite's dialect, with currentDatabase as SQLite's main; the other
+        /// databases it names go into otherDatabases.
+        /// </summary>
+        public static string Translate(string statement, string currentDatabase, List<string> otherDatabases)
         {
             StringBuilder output = new StringBuilder();
             int position = 0;
@@ -92,7 +95,7 @@ namespace SqlServerStandIn
                 {
                     code = code.Substring(0, code.Length - 1);
                 }
-                output.Append(TranslateCode(code, currentDatabase));
+                output.Append(TranslateCode(code, currentDatabase, otherDatabases));
                 if (literal < 0)
                 {
                     break;
@@ -128,12 +131,20 @@ namespace SqlServerStandIn
             return sql;
         }
 
-        private static string TranslateCode(string code, string currentDatabase)
+        private static string TranslateCode(string code, string currentDatabase, List<string> otherDatabases)
         {
             // X.dbo.T names a table of database X, which SQLite knows as the attached schema X
             // (main for the current database); dbo.T is a table of the current database.
             code = Regex.Replace(code, @"\[?(\w+)\]?\.\[?dbo\]?\.", m =>
-                string.Equals(m.Groups[1].Value, currentDatabase, StringComparison.OrdinalIgnoreCase) ? "main." : "[" + m.Groups[1].Value + "].", Options);
+            {
+                string database = m.Groups[1].Value;
+                if (string.Equals(database, currentDatabase, StringComparison.OrdinalIgnoreCase))
+                {
+                    return "main.";
+                }
+                otherDatabases.Add(database);
+                return "[" + database + "].";
+            }, Options);
             code = Regex.Replace(code, @"\[?\bdbo\b\]?\.", "", Options);
             code = Regex.Replace(code, @"\bsysobjects\b", "(SELECT name FROM sqlite_master WHERE type IN ('table', 'view'))", Options);
             code = Regex.Replace(code, @"\bINFORMATION_SCHEMA\.TABLES\b", "(SELECT name AS TABLE_NAME FROM sqlite_master WHERE type = 'table')", Options);
