@@ -403,15 +403,18 @@ namespace GP_GOConnector
         }
 
         /// <summary>
-        /// Switching company clears the target list and the grid, and points all later queries at
-        /// the chosen company's database.
+        /// Switching company clears the target list, points all later queries at the chosen
+        /// company's database, and lists that company's mappings, creating its table when missing.
         /// </summary>
         private void comboBox4_SelectedIndexChanged(object sender, EventArgs e)
         {
             comboBox3.Items.Clear();
-            mappingsDataGridView.Rows.Clear();
 
             companyConnectionString = settings.CompanyConnectionString(comboBox4.Text.Split('-')[1]);
+            using (SqlConnection con = new SqlConnection(companyConnectionString))
+            {
+                LoadMappingDGV(con);
+            }
         }
 
         private void mappingsDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
