@@ -28,10 +28,10 @@ namespace GP_GOConnector.Tests
         }
 
         /// <summary>Runs an event handler of the screen, as the control it is wired to would.</summary>
-        public static void Raise(object screen, string handler)
+        public static void Raise(object screen, string handler, object sender = null, EventArgs args = null)
         {
             MethodInfo method = screen.GetType().GetMethod(handler, Members);
-            object[] arguments = method.GetParameters().Length == 0 ? new object[0] : new object[] { screen, null };
+            object[] arguments = method.GetParameters().Length == 0 ? new object[0] : new object[] { sender ?? screen, args };
             try
             {
                 method.Invoke(screen, arguments);
