@@ -196,7 +196,7 @@ namespace GP_GOConnector
                     // the prefix followed by the description.
                     mappingsDataGridView.Rows.Add(
                         dr.GetString("LocalMapping"),
-                        description + (dr.GetString("Description")));
+                        description + (dr.GetString("Description")), Remove.Text);
                 }
             }
 
