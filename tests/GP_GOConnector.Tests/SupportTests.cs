@@ -36,11 +36,11 @@ namespace GP_GOConnector.Tests
             codes.SelectedIndex = 1;
             gpCodes.SelectedIndex = 0;
             Assert.Equal("NJFLI|CHIHT|5|TWO", db.Scalar("TWO", "select SpecialTaxCode || '|' || LocalMapping || '|' || Type || '|' || CompanyID from GO_TAXCODEMAPPING"));
-            Assert.Equal(new[] { "CHIHT|NJ Family Leave Insurance|" }, Rows(grid));
+            Assert.Equal(new[] { "CHIHT|NJ Family Leave Insurance|Remove" }, Rows(grid));
 
             gpCodes.SelectedIndex = 1;
             Assert.Equal(1, db.Count("TWO", "GO_TAXCODEMAPPING"));
-            Assert.Equal(new[] { "DENOPT|NJ Family Leave Insurance|" }, Rows(grid));
+            Assert.Equal(new[] { "DENOPT|NJ Family Leave Insurance|Remove" }, Rows(grid));
 
             Ui.Raise(screen, "mappingsDataGridView_CellContentClick", grid, new DataGridViewCellEventArgs(2, 0));
             Assert.Equal(0, db.Count("TWO", "GO_TAXCODEMAPPING"));
