@@ -80,8 +80,13 @@ namespace SqlServerStandIn
                     Send(response);
                 }
             }
-            catch (IOException)
+            catch (Exception ex)
             {
+                // The client has gone, or sent what this stand-in cannot read: only this session ends.
+                if (!(ex is IOException))
+                {
+                    Console.Error.WriteLine(ex);
+                }
             }
             finally
             {
