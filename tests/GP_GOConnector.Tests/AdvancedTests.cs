@@ -15,7 +15,7 @@ namespace GP_GOConnector.Tests
         }
 
         /// <summary>As the wizard makes the screen: set up, then shown.</summary>
-        private static GPConfigurationControl2 Open(GPConnectorSettings settings)
+        internal static GPConfigurationControl2 Open(GPConnectorSettings settings)
         {
             GPConfigurationControl2 screen = new GPConfigurationControl2(settings);
             screen.SetupConfigControl2();

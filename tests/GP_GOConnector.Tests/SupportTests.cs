@@ -69,9 +69,7 @@ namespace GP_GOConnector.Tests
         {
             GPConnectorSettings settings = db.Settings();
             settings.CurrentlySyncingGPIDs.Add(Sample.North);
-            GPConfigurationControl2 advanced = new GPConfigurationControl2(settings);
-            advanced.SetupConfigControl2();
-            Ui.Show(advanced);
+            GPConfigurationControl2 advanced = AdvancedTests.Open(settings);
             Ui.Raise(advanced, "btnFullInstall_Click");
             Application.DoEvents();
             TruncateScreen screen = (TruncateScreen)Ui.OpenForm(f => f is TruncateScreen);
