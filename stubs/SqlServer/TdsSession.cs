@@ -564,8 +564,10 @@ namespace SqlServerStandIn
                     Byte();
                     value = FixedValue(type, Take(Byte()));
                     break;
-                case 0x30: value = (long)Take(1)[0]; break;
-                case 0x32: value = (long)Take(1)[0]; break;
+                case 0x30: // INT1
+                case 0x32: // BIT
+                    value = (long)Take(1)[0];
+                    break;
                 case 0x34: value = (long)BitConverter.ToInt16(Take(2), 0); break;
                 case 0x38: value = (long)BitConverter.ToInt32(Take(4), 0); break;
                 case 0x7F: value = BitConverter.ToInt64(Take(8), 0); break;
