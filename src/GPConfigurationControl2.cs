@@ -124,7 +124,7 @@ namespace GP_GOConnector
 						departments.CommandText = string.Format(
 							"select l.LOCATNID from SY00600 l inner join {0}SY01500 s on s.CMPANYID = l.CMPANYID where s.INTERID = @interId order by l.LOCATNID",
 							gpCompany.TheirCompanyID.StartsWith("FAKEGP") ? "" : "DYNAMICS.dbo.");
-						departments.Parameters.AddWithValue("@interId", gpCompany.TheirCompanyID);
+						departments.Parameters.AddWithValue("@interId", GPConnector.GetDatabase(gpCompany));
 
 						using (SqlDataReader reader = departments.ExecuteReader())
 						{

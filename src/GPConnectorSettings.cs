@@ -52,11 +52,16 @@ namespace GP_GOConnector
             get { return CompanyConnectionString("DYNAMICS"); }
         }
 
-        public string CompanyConnectionString(string database)
+        /// <summary>
+        /// The connection string for a company's database. An ID of a syncing inner company or
+        /// Binary Stream facility opens the database it lives in; any other ID is the database name.
+        /// </summary>
+        public string CompanyConnectionString(string companyID)
         {
+            TheirCompany syncing = currentlySyncingGPIDs.Find(c => (c is GPInnerCompany || c is GPBinaryStreamFacility) && c.TheirCompanyID == companyID);
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
             builder.DataSource = Server;
-            builder.InitialCatalog = database;
+            builder.InitialCatalog = syncing == null ? companyID : GPConnector.GetDatabase(syncing);
             builder.UserID = Username;
             builder.Password = Password;
             return builder.ConnectionString;
