@@ -61,6 +61,30 @@ namespace GP_GOConnector.Tests
         }
 
         [Fact]
+        public void AnInnerCompanyIsReadAndTruncatedInTheDatabaseItLivesIn()
+        {
+            GPConnectorSettings settings = db.Settings();
+            GPMultiCompanyConfiguration2 multi = MultiCompanyTests.Open(settings, Sample.North);
+            MultiCompanyTests.Split(multi, "NORTH", 2);
+            MultiCompanyTests.Choose(multi, "DULUTH");
+            MultiCompanyTests.Save(multi, "tbEIN", "41-0000001", "tbEmail", "duluth@northsupply.example");
+            Ui.Raise(multi, "btnFinish_Click_3");
+            GPConfigurationControl2 screen = Open(settings);
+            Ui.Get<ComboBox>(screen, "cbLimitingFactor").SelectedIndex = 3;
+            Assert.Equal(new[] { "DULUTH", "FARGO", "[Blank]" }, Ui.Items(Ui.Get<CheckedListBox>(screen, "clbLimitingValues")));
+
+            Ui.Raise(screen, "btnFullInstall_Click");
+            Application.DoEvents();
+            TruncateScreen truncate = (TruncateScreen)Ui.OpenForm(f => f is TruncateScreen);
+            CheckedListBox tables = Ui.Get<CheckedListBox>(truncate, "clbChecksumTables");
+            Assert.Equal("NORTH", Ui.Get<ComboBox>(truncate, "cbDatabases").Text);
+            tables.SetItemChecked(0, true);
+            Ui.Raise(truncate, "btnTruncate_Click");
+            Assert.Equal(0, db.Count("NORTH", "GOEmployeeCheckSums"));
+            truncate.Close();
+        }
+
+        [Fact]
         public void RefreshingChecksumsEmptiesBothPayRunChecksumTables()
         {
             GPConnectorSettings settings = db.Settings();

@@ -16,7 +16,7 @@ namespace GP_GOConnector.Tests
             this.db = db;
         }
 
-        private GPMultiCompanyConfiguration2 Open(GPConnectorSettings settings, TheirCompany company)
+        internal static GPMultiCompanyConfiguration2 Open(GPConnectorSettings settings, TheirCompany company)
         {
             settings.CurrentlySyncingMultiCompanyCompanies.Add(new GPMultiCompany(company));
             return Ui.Show(new GPMultiCompanyConfiguration2(settings));
@@ -28,7 +28,7 @@ namespace GP_GOConnector.Tests
         }
 
         /// <summary>Selects the company's node, picks the separator (1 department, 2 location) and clicks GO!.</summary>
-        private static List<string> Split(GPMultiCompanyConfiguration2 screen, string company, int separator)
+        internal static List<string> Split(GPMultiCompanyConfiguration2 screen, string company, int separator)
         {
             Tree(screen).SelectedNode = Tree(screen).Nodes.Cast<TreeNode>().Single(n => n.Text == company);
             Ui.Get<ComboBox>(screen, "cbSeperatorOptions").SelectedIndex = separator;
@@ -36,7 +36,7 @@ namespace GP_GOConnector.Tests
         }
 
         /// <summary>Ticks the values and clicks Create Company.</summary>
-        private static List<string> Choose(GPMultiCompanyConfiguration2 screen, params string[] codes)
+        internal static List<string> Choose(GPMultiCompanyConfiguration2 screen, params string[] codes)
         {
             CheckedListBox values = Ui.Get<CheckedListBox>(screen, "cklbSeperatorValues");
             for (int i = 0; i < values.Items.Count; i++)
@@ -47,7 +47,7 @@ namespace GP_GOConnector.Tests
         }
 
         /// <summary>Fills the company information boxes that are given and clicks Save.</summary>
-        private static List<string> Save(GPMultiCompanyConfiguration2 screen, params string[] boxAndText)
+        internal static List<string> Save(GPMultiCompanyConfiguration2 screen, params string[] boxAndText)
         {
             for (int i = 0; i < boxAndText.Length; i += 2)
             {
