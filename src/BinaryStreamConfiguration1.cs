@@ -33,8 +33,8 @@ namespace GP_GOConnector
         /// </summary>
         private List<GPBinaryStreamFacility> SyncingFacilities
         {
-            // Builds a new flattened list on each access, in dictionary enumeration order. It is
-            // empty when nothing has been ticked yet.
+            // Builds a new flattened list on each access, in dictionary enumeration order. Before
+            // anything is ticked it holds the saved facilities of the listed companies.
             get
             {
                 List<GPBinaryStreamFacility> syncingFacilities = new List<GPBinaryStreamFacility>();
@@ -105,6 +105,9 @@ namespace GP_GOConnector
                                         Email = companyReader.GetString( "ADRCNTCT" ),
                                     };
                                 cmbDatabases.Items.Add( info );
+                                // Starts from the saved facilities of this company, so ticking in
+                                // another company keeps them.
+                                SyncingFacilitiesPerCompany[info] = settings.CurrentlySyncingGPIDs.OfType<GPBinaryStreamFacility>().Where( f => f.Database == info.Database ).ToList();
                             }
                         }
                         catch( Exception ex1 )

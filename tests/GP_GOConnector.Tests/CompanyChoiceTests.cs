@@ -64,6 +64,12 @@ namespace GP_GOConnector.Tests
             GPBinaryStreamFacility facility = (GPBinaryStreamFacility)settings.CurrentlySyncingGPIDs.First(c => GPConnector.GetDatabase(c) == "NORTH");
             Assert.Equal("Duluth Plant", facility.TheirCompanyName);
             Assert.Equal("Duluth", facility.City);
+
+            // The next run ticks a facility of one company only; the other's saved tick stays.
+            facilities = Ui.Get<CheckedListBox>(Ui.Show(new BinaryStreamConfiguration1(settings)), "clbBSCompanies");
+            Ui.Tick(facilities, "N300", true);
+            Assert.Equal(new[] { "F100@NORTH", "F200@TWO", "N300@NORTH" }, settings.CurrentlySyncingGPIDs
+                .Select(c => c.TheirCompanyID + "@" + GPConnector.GetDatabase(c)).OrderBy(s => s));
         }
     }
 }
