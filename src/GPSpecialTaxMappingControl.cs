@@ -143,8 +143,8 @@ namespace GP_GOConnector
                     LoadMappingDGV(con1);
                 }
             }else{            
-                // The picker text has the form "Name-ID", and index 1 is the ID.
-                using(SqlConnection con1 = new SqlConnection(settings.CompanyConnectionString(comboBox4.Text.Split('-')[1]))){            
+                // The picker text has the form "Name-ID", and the last piece is the ID.
+                using(SqlConnection con1 = new SqlConnection(settings.CompanyConnectionString(comboBox4.Text.Split('-').Last()))){            
                     LoadMappingDGV(con1);
                 }
             }
@@ -343,7 +343,7 @@ namespace GP_GOConnector
                     // must go first; adding the same names again would be rejected.
                     cmd.Parameters.Clear();
                     // The company ID stored is the label text when one company syncs. Otherwise it
-                    // is the part after the hyphen in comboBox4's "Name-ID" text.
+                    // is the part after the last hyphen in comboBox4's "Name-ID" text.
                     if (settings.CurrentlySyncingGPIDs.Count == 1)
                     {
                         // EmployeeVisible is an int column, so the flag is stored as 1 or 0.
@@ -386,7 +386,7 @@ namespace GP_GOConnector
                         cmd.Parameters.AddWithValue("@LocalMapping", strings[0].Trim());
                         cmd.Parameters.AddWithValue("@Description", specialCode.SubTypeDescription ?? "");
                         cmd.Parameters.AddWithValue("@Type", type);
-                        cmd.Parameters.AddWithValue("@CompanyID", comboBox4.Text.Split('-')[1]);
+                        cmd.Parameters.AddWithValue("@CompanyID", comboBox4.Text.Split('-').Last());
                         cmd.Parameters.AddWithValue("@DescriptivePrefix", specialCode.OptionalSubtypeDescriptionPrefix ?? "");
                         cmd.Parameters.AddWithValue("@RecordTypeID", specialCode.RecordTypeID);
                         cmd.Parameters.AddWithValue("@Jurisdiction", specialCode.Jurisdiction ?? "");
@@ -410,7 +410,7 @@ namespace GP_GOConnector
         {
             comboBox3.Items.Clear();
 
-            companyConnectionString = settings.CompanyConnectionString(comboBox4.Text.Split('-')[1]);
+            companyConnectionString = settings.CompanyConnectionString(comboBox4.Text.Split('-').Last());
             using (SqlConnection con = new SqlConnection(companyConnectionString))
             {
                 LoadMappingDGV(con);
@@ -469,7 +469,7 @@ namespace GP_GOConnector
                         SqlCommand cmd = new SqlCommand();
                         cmd.Connection = con;
                         cmd.CommandText = @"Delete from GO_TAXCODEMAPPING where LocalMapping = @LocalMapping";
-                        cmd.Parameters.AddWithValue("@LocalMapping", Convert.ToString(r.Cells[1].Value));
+                        cmd.Parameters.AddWithValue("@LocalMapping", Convert.ToString(r.Cells[0].Value));
                         cmd.ExecuteNonQuery();
                         
                         LoadMappingDGV(con);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using IGOConnector;
 using Syvetix.GSUtils;
 using Xunit;
 
@@ -45,19 +46,25 @@ namespace GP_GOConnector.Tests
             Ui.Raise(screen, "mappingsDataGridView_CellContentClick", grid, new DataGridViewCellEventArgs(2, 0));
             Assert.Equal(0, db.Count("TWO", "GO_TAXCODEMAPPING"));
             Assert.Empty(Rows(grid));
+
+            gpCodes.SelectedIndex = 0;
+            grid.Rows[0].Selected = true;
+            Ui.Raise(screen, "removeButton_Click");
+            Assert.Equal(0, db.Count("TWO", "GO_TAXCODEMAPPING"));
         }
 
         [Fact]
         public void SeveralCompaniesGetACompanyPickerAndMapIntoTheChosenCompany()
         {
             GPConnectorSettings settings = db.Settings();
-            settings.CurrentlySyncingGPIDs.Add(Sample.South);
-            settings.CurrentlySyncingGPIDs.Add(Sample.North);
+            // A hyphen in a name as well as between name and ID in the picker.
+            settings.CurrentlySyncingGPIDs.Add(new TheirCompany("SOUTH", "South-Services LLC", "", ""));
+            settings.CurrentlySyncingGPIDs.Add(new TheirCompany("NORTH", "North-Supply Co.", "", ""));
             GPSpecialTaxMappingControl screen = Ui.Show(new GPSpecialTaxMappingControl(settings));
             ComboBox companies = Ui.Get<ComboBox>(screen, "comboBox4");
 
             Assert.True(Ui.Get<Panel>(screen, "comboBoxPanel").Visible);
-            Assert.Equal(new[] { "South Services LLC-SOUTH", "North Supply Co.-NORTH" }, companies.Items.Cast<string>());
+            Assert.Equal(new[] { "South-Services LLC-SOUTH", "North-Supply Co.-NORTH" }, companies.Items.Cast<string>());
             companies.SelectedIndex = 1;
             Ui.Get<ComboBox>(screen, "comboBox2").SelectedIndex = 2;
             Ui.Get<ComboBox>(screen, "comboBox3").SelectedIndex = 0;
@@ -70,6 +77,7 @@ namespace GP_GOConnector.Tests
             GPConnectorSettings settings = db.Settings();
             settings.CurrentlySyncingGPIDs.Add(Sample.North);
             GPConfigurationControl2 advanced = AdvancedTests.Open(settings);
+            settings.CurrentlySyncingGPIDs.Add(new TheirCompany("GONE", "A company whose database is gone", "", ""));
             Ui.Raise(advanced, "btnFullInstall_Click");
             Application.DoEvents();
             TruncateScreen screen = (TruncateScreen)Ui.OpenForm(f => f is TruncateScreen);
