@@ -158,6 +158,9 @@ namespace GP_GOConnector
             catch (Exception ex)
             {
                 GSUtils.Logger.WriteToLog("Error switching databases", ex);
+                // The list goes back to the database the connection is still on, so Truncate
+                // empties the tables of the database it shows.
+                cbDatabases.SelectedItem = con.Database;
             }
 
 
@@ -193,6 +196,10 @@ namespace GP_GOConnector
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                con.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -86,6 +86,9 @@ namespace GP_GOConnector.Tests
 
             Assert.Equal(db.Server, Ui.Get<Label>(screen, "labServer").Text);
             Assert.Equal(new[] { "GOEmployeeCheckSums", "GOPayCodeCheckSums" }, Ui.Items(tables));
+            ComboBox databases = Ui.Get<ComboBox>(screen, "cbDatabases");
+            databases.SelectedItem = "GONE";
+            Assert.Equal("NORTH", databases.SelectedItem);
             Ui.Raise(screen, "btnTruncate_Click");
             Assert.Equal("Please select a table to truncate", message.Text);
             Assert.Equal(2, db.Count("NORTH", "GOEmployeeCheckSums"));
