@@ -334,19 +334,21 @@ namespace GP_GOConnector
 		{
 			try
 			{
-				SqlConnection con = new SqlConnection(connectionstring);
-				con.Open();
-				Logger.WriteToLog("Truncating checksums because the client wants to upload a new stub type...");
+				using (SqlConnection con = new SqlConnection(connectionstring))
+				{
+					con.Open();
+					Logger.WriteToLog("Truncating checksums because the client wants to upload a new stub type...");
 
-				// Both checksum tables are emptied; any failure is only logged and is not passed
-				// to the caller.
-				SqlCommand com = new SqlCommand("TRUNCATE TABLE EmployeeDesk_PayRunChecksums", con);
-				com.CommandTimeout = 3600000;
-				com.CommandType = CommandType.Text;
-				com.ExecuteNonQuery();
-				com.CommandText = "TRUNCATE TABLE EmployeeDesk_PayRunTransactionChecksums";
-				com.ExecuteNonQuery();
-				con.Close();
+					// Both checksum tables are emptied; any failure is only logged and is not passed
+					// to the caller.
+					SqlCommand com = new SqlCommand("TRUNCATE TABLE EmployeeDesk_PayRunChecksums", con);
+					com.CommandTimeout = 3600000;
+					com.CommandType = CommandType.Text;
+					com.ExecuteNonQuery();
+					com.CommandText = "TRUNCATE TABLE EmployeeDesk_PayRunTransactionChecksums";
+					com.ExecuteNonQuery();
+					con.Close();
+				}
 				Logger.WriteToLog("Successfully truncated pay run checksums");
 			}
 			catch (Exception ex)

@@ -239,6 +239,7 @@ namespace GP_GOConnector
             // txtServerName
             // 
             this.txtServerName.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.Append;
+            this.txtServerName.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.CustomSource;
             this.txtServerName.Location = new System.Drawing.Point(106, 13);
             this.txtServerName.Name = "txtServerName";
             this.txtServerName.Size = new System.Drawing.Size(216, 20);
