@@ -75,7 +75,7 @@ namespace GP_GOConnector
                 sqlConn1.Open();
 
                 SqlCommand companiesCmd = new SqlCommand( "select INTERID, CMPNYNAM, CMPANYID, PHONE1, ADRCNTCT, TAXREGTN from SY01500 order by INTERID", sqlConn1 );
-                using( Syvetix.GSSqlDataReader companyReader = ( Syvetix.GSSqlDataReader )companiesCmd.ExecuteReader() )
+                using( Syvetix.GSSqlDataReader companyReader = companiesCmd.ExecuteReader() )
                 {
                     while( companyReader.Read() )
                     {
@@ -215,7 +215,7 @@ namespace GP_GOConnector
                     // current company.
                     binaryStreamFacilityIds.Clear();
 
-                    using( Syvetix.GSSqlDataReader reader = ( Syvetix.GSSqlDataReader )cmd.ExecuteReader() )
+                    using( Syvetix.GSSqlDataReader reader = cmd.ExecuteReader() )
                     {
                         while( reader.Read() )
                         {

@@ -54,7 +54,7 @@ namespace GP_GOConnector
             {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("select INTERID, CMPNYNAM, PHONE1, TAXREGTN from SY01500 order by INTERID", conn);
-                using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                using (GSSqlDataReader reader = cmd.ExecuteReader())
                 {
                     while (reader.Read())
                     {
@@ -306,7 +306,7 @@ namespace GP_GOConnector
                             string _database = GPConnector.GetDatabase(tc);
                             conn.ChangeDatabase(_database);
                             SqlCommand cmd = new SqlCommand(EEsSql, conn);
-                            using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                            using (GSSqlDataReader reader = cmd.ExecuteReader())
                             {
                                 while (reader.Read())
                                 {

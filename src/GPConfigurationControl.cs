@@ -34,7 +34,7 @@ namespace GP_GOConnector
 			{
 				dynConn.Open();
 				SqlCommand com = new SqlCommand("select INTERID, CMPNYNAM, PHONE1, TAXREGTN from SY01500 order by INTERID", dynConn);
-				using (GSSqlDataReader reader = (GSSqlDataReader)com.ExecuteReader())
+				using (GSSqlDataReader reader = com.ExecuteReader())
 				{
 					while (reader.Read())
 					{

@@ -98,7 +98,7 @@ namespace GP_GOConnector
                     // company are loaded.
                     cmd.Parameters.AddWithValue("@Catalog", mc.TheirCompanyID ?? "");
 
-                    using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                    using (GSSqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -116,7 +116,7 @@ namespace GP_GOConnector
                         cmd.CommandText = "SELECT InnerCompanyValue from GO_InnerCompanyValues WHERE InnerCompanyID = @InnerCompanyID";
                         cmd.Parameters.AddWithValue("@InnerCompanyID", ic.TheirCompanyID ?? "");
 
-                        using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                        using (GSSqlDataReader reader = cmd.ExecuteReader())
                         {
                             while (reader.Read())
                             {
@@ -154,7 +154,7 @@ namespace GP_GOConnector
                         System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("", conn);
                         cmd.CommandText = "SELECT DEPRTMNT, DSCRIPTN FROM UPR40300";
 
-                        using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                        using (GSSqlDataReader reader = cmd.ExecuteReader())
                         {
                             while (reader.Read())
                             {
@@ -177,7 +177,7 @@ namespace GP_GOConnector
                         //Get all locations
                         cmd.CommandText = "SELECT LOCATNID, LOCATNNM, ADDRESS1, STATE, CITY, ZIPCODE, PHONE1 FROM SY00600";
 
-                        using (GSSqlDataReader reader = (GSSqlDataReader)cmd.ExecuteReader())
+                        using (GSSqlDataReader reader = cmd.ExecuteReader())
                         {
                             while (reader.Read())
                             {

@@ -185,7 +185,7 @@ namespace GP_GOConnector
 
             cmd.CommandText = string.Format(@"Select * from GO_TAXCODEMAPPING");
 
-            using (GSSqlDataReader dr = (GSSqlDataReader)cmd.ExecuteReader())
+            using (GSSqlDataReader dr = cmd.ExecuteReader())
             {
                 while (dr.Read())
                 {
@@ -229,7 +229,7 @@ namespace GP_GOConnector
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
                     cmd.CommandText = string.Format(@"SELECT * FROM dbo.UPR41400");  
-                    using (GSSqlDataReader dr = (GSSqlDataReader)cmd.ExecuteReader())
+                    using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
                         {
@@ -257,7 +257,7 @@ namespace GP_GOConnector
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
                     cmd.CommandText = string.Format(@"Select * from UPR40900");  
-                    using (GSSqlDataReader dr = (GSSqlDataReader)cmd.ExecuteReader())
+                    using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
                         {
@@ -284,7 +284,7 @@ namespace GP_GOConnector
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
                     cmd.CommandText = string.Format(@"select * from dbo.UPR40800");  
-                    using (GSSqlDataReader dr = (GSSqlDataReader)cmd.ExecuteReader())
+                    using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
                         {
