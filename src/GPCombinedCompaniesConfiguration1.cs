@@ -62,7 +62,7 @@ namespace GP_GOConnector
                         // Values are trimmed so the ID comparisons below and in the other handlers
                         // match whatever trailing padding the column holds.
                         TheirCompany curCompany = new TheirCompany(reader.GetString("INTERID").Trim(), reader.GetString("CMPNYNAM").Trim(), reader.GetString("PHONE1").Trim(), reader.GetString("TAXREGTN").Trim());
-                        Logger.WriteToLog(string.Format("Created TheirCompany. Null?: {0}, ID: {1}, Name: {2}", (curCompany == null) ? true : false, curCompany.TheirCompanyID, curCompany.TheirCompanyName));
+                        Logger.WriteToLog(string.Format("Created TheirCompany. Null?: {0}, ID: {1}, Name: {2}", curCompany == null, curCompany.TheirCompanyID, curCompany.TheirCompanyName));
 
                         Logger.WriteToLog(string.Format("CurrentlySyncingGPIDs count: {0}", settings.CurrentlySyncingGPIDs.Count));
                         bool alreadySyncing = false;
@@ -489,7 +489,6 @@ namespace GP_GOConnector
             catch (Exception exc)
             {
                 Logger.WriteToLog("Error Running Sql Runner", exc);
-                exc.ToString();
             }
         }
         #endregion

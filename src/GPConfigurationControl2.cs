@@ -326,7 +326,6 @@ namespace GP_GOConnector
 						MessageBoxIcon.Information);
 					return;
 				}
-				string gpDBToSync = GPConnector.GetDatabase(clickedCompany);
 			}
 		}
 
@@ -400,7 +399,6 @@ namespace GP_GOConnector
 			catch (Exception q)
 			{
 				Logger.WriteToLog("Error Running Sql Runner", q);
-	      q.ToString();
 			}
 		}
 

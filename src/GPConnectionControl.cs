@@ -145,9 +145,8 @@ namespace GP_GOConnector
                             return null;
                         }
                     }
-                    catch (Exception se)
+                    catch (Exception)
                     {
-                        se.ToString();
                         //ignore it
                         ConnectionError = null;
                         Connected = true;
@@ -157,7 +156,6 @@ namespace GP_GOConnector
             }
             catch (Exception e)
             {
-                e.ToString();
                 ConnectionError = e.Message;
                 Connected = false;
                 return "Could not connect to Dynamics";

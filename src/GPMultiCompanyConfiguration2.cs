@@ -126,9 +126,7 @@ namespace GP_GOConnector
                                 ic.GroupingValues.Add(reader.GetString("InnerCompanyValue").Trim());
                             }
                         }
-                        mc.InnerCompanies[j] = ic;
                     }
-                    settings.CurrentlySyncingMultiCompanyCompanies[i] = mc;
                     sqlConn.Close();
                 }
             }

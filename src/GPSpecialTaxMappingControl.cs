@@ -81,7 +81,7 @@ namespace GP_GOConnector
                         SubTypeDescription = codes[i + 2],
                         TaxType = codes[i + 3],
                         SubType = codes[i + 4],
-                        EmployeeVisible = (codes[i + 5] == "1" ? true : false),
+                        EmployeeVisible = codes[i + 5] == "1",
                         Jurisdiction = codes[i + 6]
                     });
                 }
@@ -183,14 +183,14 @@ namespace GP_GOConnector
                 ")";
 			cmd.ExecuteNonQuery();			
 
-            cmd.CommandText = string.Format(@"Select * from GO_TAXCODEMAPPING");
+            cmd.CommandText = @"Select * from GO_TAXCODEMAPPING";
 
             using (GSSqlDataReader dr = cmd.ExecuteReader())
             {
                 while (dr.Read())
                 {
                     string description = dr.GetString("DescriptivePrefix");
-                    description = description + " " ?? "";
+                    description = description + " ";
 
                     // The "GP Code" column shows LocalMapping, and the "Description" column shows
                     // the prefix followed by the description.
@@ -228,7 +228,7 @@ namespace GP_GOConnector
                     con.Open();
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
-                    cmd.CommandText = string.Format(@"SELECT * FROM dbo.UPR41400");  
+                    cmd.CommandText = @"SELECT * FROM dbo.UPR41400";  
                     using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
@@ -256,7 +256,7 @@ namespace GP_GOConnector
                     con.Open();
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
-                    cmd.CommandText = string.Format(@"Select * from UPR40900");  
+                    cmd.CommandText = @"Select * from UPR40900";  
                     using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
@@ -283,7 +283,7 @@ namespace GP_GOConnector
                     con.Open();
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = con;
-                    cmd.CommandText = string.Format(@"select * from dbo.UPR40800");  
+                    cmd.CommandText = @"select * from dbo.UPR40800";  
                     using (GSSqlDataReader dr = cmd.ExecuteReader())
                     {
                         while (dr.Read())
