@@ -70,11 +70,11 @@ namespace GP_GOConnector
             cmbDatabases.Items.Clear();
 
             // loop through the other databases and read the cmpany names
-            using( var sqlConn1 = new SqlConnection( settings.DynamicsConnectionString ) )
+            using( var dynamicsConnection = new SqlConnection( settings.DynamicsConnectionString ) )
             {
-                sqlConn1.Open();
+                dynamicsConnection.Open();
 
-                SqlCommand companiesCmd = new SqlCommand( "select INTERID, CMPNYNAM, CMPANYID, PHONE1, ADRCNTCT, TAXREGTN from SY01500 order by INTERID", sqlConn1 );
+                SqlCommand companiesCmd = new SqlCommand( "select INTERID, CMPNYNAM, CMPANYID, PHONE1, ADRCNTCT, TAXREGTN from SY01500 order by INTERID", dynamicsConnection );
                 using( Syvetix.GSSqlDataReader companyReader = companiesCmd.ExecuteReader() )
                 {
                     while( companyReader.Read() )
@@ -110,9 +110,9 @@ namespace GP_GOConnector
                                 SyncingFacilitiesPerCompany[info] = settings.CurrentlySyncingGPIDs.OfType<GPBinaryStreamFacility>().Where( f => f.Database == info.Database ).ToList();
                             }
                         }
-                        catch( Exception ex1 )
+                        catch( Exception ex )
                         {
-                            Syvetix.GSUtils.Logger.WriteToLog( string.Format( "Error gathering company database ({0}) for Binary Stream integration", companyReader.GetString( "INTERID" ) ), ex1 );
+                            Syvetix.GSUtils.Logger.WriteToLog( string.Format( "Error gathering company database ({0}) for Binary Stream integration", companyReader.GetString( "INTERID" ) ), ex );
                         }
                     }
                 }
@@ -219,10 +219,10 @@ namespace GP_GOConnector
                     {
                         while( reader.Read() )
                         {
-                            string segmentNumber1 = reader.GetString( "BSSI_Facility_ID" ).Trim();
+                            string facilityID = reader.GetString( "BSSI_Facility_ID" ).Trim();
 
                             GPBinaryStreamFacility gpbs = new GPBinaryStreamFacility(
-                                segmentNumber1,
+                                facilityID,
                                 reader.GetString( "CompanyName" ),
                                 currentlySelectedGPCompany.Phone,
                                 currentlySelectedGPCompany.Database,

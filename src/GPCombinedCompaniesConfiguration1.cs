@@ -303,8 +303,8 @@ namespace GP_GOConnector
                             if (dbCount[tc.TheirCompanyID] == 1)
                                 continue;
 
-                            string _database = GPConnector.GetDatabase(tc);
-                            conn.ChangeDatabase(_database);
+                            string database = GPConnector.GetDatabase(tc);
+                            conn.ChangeDatabase(database);
                             SqlCommand cmd = new SqlCommand(EEsSql, conn);
                             using (GSSqlDataReader reader = cmd.ExecuteReader())
                             {
@@ -319,20 +319,20 @@ namespace GP_GOConnector
                                     {
                                         if (dupedEEs.ContainsKey(curEEId))
                                         {
-                                            dupedEEs[curEEId].Add(_database);
+                                            dupedEEs[curEEId].Add(database);
                                         }
                                         else
                                         {
                                             List<string> curDups = new List<string>();
                                             curDups.Add(allEEIds[curEEId]);
-                                            curDups.Add(_database);
+                                            curDups.Add(database);
                                             dupedEEs.Add(curEEId, curDups);
                                         }
 
                                     }
                                     else
                                     {
-                                        allEEIds.Add(curEEId, _database);
+                                        allEEIds.Add(curEEId, database);
                                     }
                                 }
                             }
@@ -341,10 +341,10 @@ namespace GP_GOConnector
                     if (dupedEEs.Count > 0)
                     {
 
-                        GPCombinedCompaniesDuplicateEEs cCE = new GPCombinedCompaniesDuplicateEEs(dupedEEs);
+                        GPCombinedCompaniesDuplicateEEs duplicateEEsForm = new GPCombinedCompaniesDuplicateEEs(dupedEEs);
                         // ShowDialog blocks, so the removal below happens only after the user has
                         // closed the list.
-                        cCE.ShowDialog();
+                        duplicateEEsForm.ShowDialog();
 
                         //remove the duplicated databases
                         foreach (string key in dupedEEs.Keys)

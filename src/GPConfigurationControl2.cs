@@ -91,8 +91,8 @@ namespace GP_GOConnector
 
 						// A new command is built for each company, so the @interId parameter below
 						// is added only once per command.
-						SqlCommand departments = new SqlCommand("select DEPRTMNT from UPR40300 order by DEPRTMNT", dynamicsConnection);
-						using (SqlDataReader reader = departments.ExecuteReader())
+						SqlCommand command = new SqlCommand("select DEPRTMNT from UPR40300 order by DEPRTMNT", dynamicsConnection);
+						using (SqlDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
 							{
@@ -103,9 +103,9 @@ namespace GP_GOConnector
 						// list handler saves it as "".
 						departmentLimitingValues[gpCompany].Add("[Blank]");
 
-						departments.CommandText = "select EMPLCLAS from UPR41200 order by EMPLCLAS";
+						command.CommandText = "select EMPLCLAS from UPR41200 order by EMPLCLAS";
 
-						using (SqlDataReader reader = departments.ExecuteReader())
+						using (SqlDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
 							{
@@ -121,12 +121,12 @@ namespace GP_GOConnector
 						typeLimitingValues[gpCompany].Add("Intern");
 						typeLimitingValues[gpCompany].Add("Other");
 
-						departments.CommandText = string.Format(
+						command.CommandText = string.Format(
 							"select l.LOCATNID from SY00600 l inner join {0}SY01500 s on s.CMPANYID = l.CMPANYID where s.INTERID = @interId order by l.LOCATNID",
 							gpCompany.TheirCompanyID.StartsWith("FAKEGP") ? "" : "DYNAMICS.dbo.");
-						departments.Parameters.AddWithValue("@interId", GPConnector.GetDatabase(gpCompany));
+						command.Parameters.AddWithValue("@interId", GPConnector.GetDatabase(gpCompany));
 
-						using (SqlDataReader reader = departments.ExecuteReader())
+						using (SqlDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
 							{
@@ -370,8 +370,8 @@ namespace GP_GOConnector
 			{
 				try
 				{
-					TruncateScreen n = new TruncateScreen(settings.CurrentlySyncingGPIDs, settings.CompanyConnectionString(settings.CurrentlySyncingGPIDs[0].TheirCompanyID), settings.Server);
-					n.Show();
+					TruncateScreen truncateScreen = new TruncateScreen(settings.CurrentlySyncingGPIDs, settings.CompanyConnectionString(settings.CurrentlySyncingGPIDs[0].TheirCompanyID), settings.Server);
+					truncateScreen.Show();
 				}
 				catch(Exception ex)
 				{
@@ -387,18 +387,18 @@ namespace GP_GOConnector
 			{
 
 			// Uses the company chosen in cbTheirCompanies, not the whole sync list.
-			TheirCompany thirdparty = (TheirCompany)cbTheirCompanies.SelectedItem;
+			TheirCompany selectedCompany = (TheirCompany)cbTheirCompanies.SelectedItem;
 
 
-			SqlRunner runcheck = new SqlRunner(settings.Server, thirdparty.TheirCompanyID, settings.Username, settings.Password, 
-				settings.CompanyConnectionString(thirdparty.TheirCompanyID));
-            runcheck.Show();
+			SqlRunner sqlRunner = new SqlRunner(settings.Server, selectedCompany.TheirCompanyID, settings.Username, settings.Password, 
+				settings.CompanyConnectionString(selectedCompany.TheirCompanyID));
+            sqlRunner.Show();
             
 
 			}
-			catch (Exception q)
+			catch (Exception ex)
 			{
-				Logger.WriteToLog("Error Running Sql Runner", q);
+				Logger.WriteToLog("Error Running Sql Runner", ex);
 			}
 		}
 

@@ -56,7 +56,7 @@ namespace GP_GOConnector
 
             // The number of syncing companies decides the layout. With exactly one, a fixed label
             // is shown; otherwise a company picker is shown.
-            var GPIDQueryList = settings.CurrentlySyncingGPIDs.ToList();
+            var syncingCompanies = settings.CurrentlySyncingGPIDs.ToList();
 
             mappingsDataGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             // Overrides the designer's CellSelect so that a click selects the whole row.
@@ -89,7 +89,7 @@ namespace GP_GOConnector
 
             comboBox1.Items.AddRange(specialCodesToMap.ToArray());
 
-            if (GPIDQueryList.Count == 1)
+            if (syncingCompanies.Count == 1)
             {
                 comboBoxPanel.Visible = false;
                 comboBoxPanel.Enabled = false;
@@ -99,8 +99,8 @@ namespace GP_GOConnector
 
                 // With a single company the connection string is fixed here, because comboBox4 is
                 // never used.
-                companyConnectionString = settings.CompanyConnectionString(GPIDQueryList.ElementAt(0).TheirCompanyID);
-                companyLabel.Text = GPIDQueryList.ElementAt(0).ToString();
+                companyConnectionString = settings.CompanyConnectionString(syncingCompanies.ElementAt(0).TheirCompanyID);
+                companyLabel.Text = syncingCompanies.ElementAt(0).ToString();
                 label1.Visible = false;
             }
             else
@@ -112,7 +112,7 @@ namespace GP_GOConnector
                 comboBoxPanel.Visible = true;
                 comboBoxPanel.Enabled = true;
 
-                foreach (var c in GPIDQueryList)
+                foreach (var c in syncingCompanies)
                 {
                     comboBox4.Items.Add(c.TheirCompanyName + "-" + c.TheirCompanyID);
                 }
@@ -137,15 +137,15 @@ namespace GP_GOConnector
             comboBox4.DropDownStyle = ComboBoxStyle.DropDownList;
         
 
-            if(GPIDQueryList.Count == 1){
+            if(syncingCompanies.Count == 1){
 
-                using(SqlConnection con1 = new SqlConnection(companyConnectionString)){            
-                    LoadMappingDGV(con1);
+                using(SqlConnection con = new SqlConnection(companyConnectionString)){            
+                    LoadMappingDGV(con);
                 }
             }else{            
                 // The picker text has the form "Name-ID", and the last piece is the ID.
-                using(SqlConnection con1 = new SqlConnection(settings.CompanyConnectionString(comboBox4.Text.Split('-').Last()))){            
-                    LoadMappingDGV(con1);
+                using(SqlConnection con = new SqlConnection(settings.CompanyConnectionString(comboBox4.Text.Split('-').Last()))){            
+                    LoadMappingDGV(con);
                 }
             }
         }
@@ -347,14 +347,14 @@ namespace GP_GOConnector
                     if (settings.CurrentlySyncingGPIDs.Count == 1)
                     {
                         // EmployeeVisible is an int column, so the flag is stored as 1 or 0.
-                        int setInt = -1;
+                        int employeeVisible = -1;
                         if (specialCode.EmployeeVisible)
                         {
-                            setInt = 1;
+                            employeeVisible = 1;
                         }
                         else
                         {
-                            setInt = 0;
+                            employeeVisible = 0;
                         }
 
                         cmd.CommandText =
@@ -369,16 +369,16 @@ namespace GP_GOConnector
                         cmd.Parameters.AddWithValue("@Jurisdiction", specialCode.Jurisdiction ?? "");
                         cmd.Parameters.AddWithValue("@TaxType", specialCode.TaxType ?? "");
                         cmd.Parameters.AddWithValue("@SubType", specialCode.SubType ?? "");
-                        cmd.Parameters.AddWithValue("@EmployeeVisible", setInt);
+                        cmd.Parameters.AddWithValue("@EmployeeVisible", employeeVisible);
                     }
                     else
                     {
                         
-                        int setInt =-1;
+                        int employeeVisible =-1;
                         if(specialCode.EmployeeVisible){
-                            setInt = 1;
+                            employeeVisible = 1;
                         }else{
-                            setInt = 0;
+                            employeeVisible = 0;
                         }                        
                         
                         cmd.CommandText = @"INSERT INTO dbo.GO_TAXCODEMAPPING (SpecialTaxCode, LocalMapping, Description, Type, CompanyID, DescriptivePrefix, RecordTypeID,Jurisdiction, TaxType, SubType, EmployeeVisible) values (@SpecialTaxCode, @LocalMapping, @Description, @Type, @CompanyID, @DescriptivePrefix, @RecordTypeID, @Jurisdiction, @TaxType, @SubType, @EmployeeVisible) ";
@@ -392,7 +392,7 @@ namespace GP_GOConnector
                         cmd.Parameters.AddWithValue("@Jurisdiction", specialCode.Jurisdiction ?? "");
                         cmd.Parameters.AddWithValue("@TaxType", specialCode.TaxType ?? "");
                         cmd.Parameters.AddWithValue("@SubType", specialCode.SubType ?? "");
-                        cmd.Parameters.AddWithValue("@EmployeeVisible", setInt);
+                        cmd.Parameters.AddWithValue("@EmployeeVisible", employeeVisible);
                     }
                     cmd.ExecuteNonQuery();
                 }
@@ -431,7 +431,7 @@ namespace GP_GOConnector
             if (dgvc.HeaderText == "Remove")
             {
                 // Column 0 holds the LocalMapping value loaded by LoadMappingDGV.
-                var s1 = dgv.Rows[e.RowIndex].Cells[0].Value.ToString();
+                var localMapping = dgv.Rows[e.RowIndex].Cells[0].Value.ToString();
 
                 using (SqlConnection con = new SqlConnection(companyConnectionString))
                 {
@@ -441,7 +441,7 @@ namespace GP_GOConnector
                     cmd.Connection = con;
                     // This removes every row with that local code, whatever its type or company.
                     cmd.CommandText = @"Delete from GO_TAXCODEMAPPING where LocalMapping = @LocalMapping";
-                    cmd.Parameters.AddWithValue("@LocalMapping", s1);
+                    cmd.Parameters.AddWithValue("@LocalMapping", localMapping);
                     cmd.ExecuteNonQuery();
 
                     LoadMappingDGV(con);

@@ -56,11 +56,11 @@ namespace GP_GOConnector
                 cbDatabases.Items.Clear();
                 foreach (TheirCompany tc in companies)
                 {
-                    string dbr = GPConnector.GetDatabase(tc);
+                    string database = GPConnector.GetDatabase(tc);
                     // Several companies can share one database; each name is listed once.
-                    if (!cbDatabases.Items.Contains(dbr))
+                    if (!cbDatabases.Items.Contains(database))
                     {
-                        cbDatabases.Items.Add(dbr);
+                        cbDatabases.Items.Add(database);
                     }
                 }
 
