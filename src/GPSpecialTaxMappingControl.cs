@@ -117,9 +117,9 @@ namespace GP_GOConnector
                     comboBox4.Items.Add(c.TheirCompanyName + "-" + c.TheirCompanyID);
                 }
                 // Setting the index raises comboBox4_SelectedIndexChanged, which sets
-                // companyConnectionString. This must run before comboBox2.SelectedIndex is set
-                // below, because that handler queries the company database. An empty company list
-                // throws ArgumentOutOfRangeException here.
+                // companyConnectionString and lists that company's mappings. This must run before
+                // comboBox2.SelectedIndex is set below, because that handler queries the company
+                // database. An empty company list throws ArgumentOutOfRangeException here.
                 comboBox4.SelectedIndex = 0;          
             }
             
@@ -140,11 +140,6 @@ namespace GP_GOConnector
             if(syncingCompanies.Count == 1){
 
                 using(SqlConnection con = new SqlConnection(companyConnectionString)){            
-                    LoadMappingDGV(con);
-                }
-            }else{            
-                // The picker text has the form "Name-ID", and the last piece is the ID.
-                using(SqlConnection con = new SqlConnection(settings.CompanyConnectionString(comboBox4.Text.Split('-').Last()))){            
                     LoadMappingDGV(con);
                 }
             }
